@@ -1,0 +1,12 @@
+/// <summary>
+/// Numbered states in the order a touch gesture goes through.
+/// </summary>
+public enum ControlState {
+	WaitingForFirstTouch = 0,
+	WaitingForSecondTouch = 1,
+	MovingCharacter = 2,
+	WaitingForMovement = 3,
+	ZoomingCamera = 4,
+	RotatingCamera = 5,
+	WaitingForNoFingers = 6
+}
