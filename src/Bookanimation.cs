@@ -311,6 +311,8 @@ public class bookanimation : MonoBehaviour {
 			cam.transform.animation["flytomiddle"].time=0;
 			cam.transform.animation["flytoleft"].speed=1;
 			cam.transform.animation["flytoleft"].time=0;
+			cam.transform.animation["flytoright"].speed=1;
+			cam.transform.animation["flytoright"].time=0;
 		}
 		
 		AudioSource[] audios = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
