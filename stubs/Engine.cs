@@ -42,19 +42,18 @@ namespace UnityEngine {
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public T AddComponent<T> () where T : Component, new() {
-			T component=new T();
-			component.gameObject=this;
-			components.Add(component);
-			return component;
+			return (T)Add(new T());
 		}
 
-		// Like Unity, a second Rigidbody is not added to an object that has one.
+		// As Unity does with a Rigidbody, a second component of the type is not added.
 		public Component AddComponent (string className) {
 			Type type=Type.GetType("UnityEngine."+className);
-			Component component=GetComponent(type) ?? (Component)Activator.CreateInstance(type);
+			return GetComponent(type) ?? Add((Component)Activator.CreateInstance(type));
+		}
+
+		Component Add (Component component) {
 			component.gameObject=this;
-			if (!components.Contains(component))
-				components.Add(component);
+			components.Add(component);
 			return component;
 		}
 
@@ -190,7 +189,7 @@ namespace UnityEngine {
 
 	// The host's side of the engine: the scene and the frame loop.
 	public static class Host {
-		public static List<GameObject> objects=new List<GameObject>();
+		internal static List<GameObject> objects=new List<GameObject>();
 		internal const BindingFlags anyMethod=BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic;
 		static List<(IEnumerator routine, float wakeTime)> routines=new List<(IEnumerator, float)>();
 
