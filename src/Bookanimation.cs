@@ -68,9 +68,8 @@ public class bookanimation : MonoBehaviour {
 		for(int i=0;i<page.Length;i++){
 			page[i].animation.Stop();
 			Quaternion pageRotation=page[i].transform.localRotation;
-			// Zeroing the z part of the quaternion flattens the page without playing the reverse
-			// clip.
-			pageRotation.z=0;
+			// Zeroing the z angle flattens the page without playing the reverse clip.
+			pageRotation=Quaternion.Euler(pageRotation.eulerAngles.x,pageRotation.eulerAngles.y,0);
 			page[i].transform.localRotation=pageRotation;
 		}
 		restart();
@@ -81,7 +80,7 @@ public class bookanimation : MonoBehaviour {
 	void  Update () {
 		// Stops autoplay and sends the camera home; the coroutine waits 2 seconds, then flattens
 		// every page and restarts.
-		if (Input.GetKey(KeyCode.Escape)){	//Fast way to go back to main screen
+		if (Input.GetKeyDown(KeyCode.Escape)){	//Fast way to go back to main screen
 			cam.animation.Stop();
 			iTween.MoveTo(cam.gameObject,new Vector3(0,7.598739f,-24.25942f),2);
 			iTween.RotateTo(cam.gameObject,new Vector3(11.66f,0,0),2);

@@ -153,6 +153,7 @@ namespace UnityEngine {
 	public static class Input {
 		public static List<Touch> touches=new List<Touch>();
 		public static List<KeyCode> keys=new List<KeyCode>();
+		public static List<KeyCode> lastKeys=new List<KeyCode>();
 
 		public static int touchCount { get { return touches.Count; } }
 
@@ -160,8 +161,9 @@ namespace UnityEngine {
 			return touches[index];
 		}
 
-		public static bool GetKey (KeyCode key) {
-			return keys.Contains(key);
+		// Down only in the first frame it is held.
+		public static bool GetKeyDown (KeyCode key) {
+			return keys.Contains(key) && !lastKeys.Contains(key);
 		}
 	}
 }

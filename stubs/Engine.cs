@@ -139,18 +139,8 @@ namespace UnityEngine {
 			set { localRotation=parent==null ? value : Quaternion.Inverse(parent.rotation)*value; }
 		}
 
-		// Degrees from 0 to 360, z turned first, then x, then y.
 		public Vector3 eulerAngles {
-			get {
-				Quaternion q=rotation;
-				return new Vector3(Degrees(MathF.Asin(Math.Clamp(2*(q.w*q.x-q.y*q.z), -1, 1))),
-					Degrees(MathF.Atan2(2*(q.w*q.y+q.x*q.z), 1-2*(q.x*q.x+q.y*q.y))),
-					Degrees(MathF.Atan2(2*(q.w*q.z+q.x*q.y), 1-2*(q.x*q.x+q.z*q.z))));
-			}
-		}
-
-		static float Degrees (float radians) {
-			return (radians*180/MathF.PI%360+360)%360;
+			get { return rotation.eulerAngles; }
 		}
 
 		public int GetChildCount () {
@@ -227,6 +217,7 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray())
 				go.SendMessage("OnGUI");
 			Input.touches.Clear();
+			Input.lastKeys=new List<KeyCode>(Input.keys);
 			Input.keys.Clear();
 			GUI.click=null;
 		}

@@ -61,6 +61,19 @@ namespace UnityEngine {
 			return new Quaternion(axisX*MathF.Sin(half), axisY*MathF.Sin(half), axisZ*MathF.Sin(half), MathF.Cos(half));
 		}
 
+		// Degrees from 0 to 360, z turned first, then x, then y.
+		public Vector3 eulerAngles {
+			get {
+				return new Vector3(Degrees(MathF.Asin(Math.Clamp(2*(w*x-y*z), -1, 1))),
+					Degrees(MathF.Atan2(2*(w*y+x*z), 1-2*(x*x+y*y))),
+					Degrees(MathF.Atan2(2*(w*z+x*y), 1-2*(x*x+z*z))));
+			}
+		}
+
+		static float Degrees (float radians) {
+			return (radians*180/MathF.PI%360+360)%360;
+		}
+
 		public static Quaternion Inverse (Quaternion q) {
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
