@@ -142,7 +142,7 @@ public class bookanimation : MonoBehaviour {
 	
 	void OnGUI(){
 		if (this.name=="Book1"){
-			string swipeText = "Läs själv";
+			string readText = "Läs själv";
 			string listenText = "Berättarröst";
 			string autoPlayText = "Automatisk läsning";
 			int yspacing = 85;
@@ -162,10 +162,10 @@ public class bookanimation : MonoBehaviour {
 				bookanimation.readToMe=false;
 				bookanimation.autoPlay=false;
 				bookanimation.readSelf=false;
-				bool swipeBtn = GUI.Button( new Rect(Screen.width/2-width/2, Screen.height-yspacing*3-50, width, yspacing), listenText, "button"); // read to me
-		        bool readBtn = GUI.Button( new Rect(Screen.width/2-width/2, Screen.height-yspacing*2-30, width, yspacing), swipeText, "button"); // read self
+				bool listenBtn = GUI.Button( new Rect(Screen.width/2-width/2, Screen.height-yspacing*3-50, width, yspacing), listenText, "button"); // read to me
+		        bool readBtn = GUI.Button( new Rect(Screen.width/2-width/2, Screen.height-yspacing*2-30, width, yspacing), readText, "button"); // read self
 		        bool autoBtn = GUI.Button( new Rect(Screen.width/2-width/2, Screen.height-yspacing-10, width, yspacing), autoPlayText, "button"); // auto play
-		        if (swipeBtn){
+		        if (listenBtn){
 		        	bookanimation.settings=false;
 		        	bookanimation.readToMe=true;
 		        }
