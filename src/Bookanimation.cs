@@ -363,9 +363,9 @@ public class bookanimation : MonoBehaviour {
 	/// <summary>
 	/// Returns null for any other book number, so showText must only run with bookNr 1 to 3.
 	/// </summary>
-	public virtual string[] getText (object book){
+	public virtual string[] getText (int book){
 		string[] page_text=null;
-		if(object.Equals(book, 1)){
+		if(book==1){
 			page_text = new string[]{
 				"Lina bor i det röda huset\nIdag ska Lina hjälpa pappa i trädgården", 
 				"Lina leker i lövhögen\nOj, vad det prasslar!",
@@ -377,7 +377,7 @@ public class bookanimation : MonoBehaviour {
 				"Lina äter äpplet, mums vad gott"
 			};
 		}
-		if(object.Equals(book, 2)){
+		if(book==2){
 			page_text = new string[]{
 				"Lina lägger pussel\nPusslet har bilder på djur",
 				"Bilen är rolig\nBrum vad fort det går.",
@@ -389,7 +389,7 @@ public class bookanimation : MonoBehaviour {
 				"Dockan blev trött. Dockan får välling i vaggan\nGod natt och sov gott!"
 			};
 		}
-		if(object.Equals(book, 3)){
+		if(book==3){
 			page_text = new string[]{
 				"Lina lägger pussel\nPusslet har bilder på djur",
 				"Bilen är rolig\nDen kan göra många olika ljud!",
